@@ -1,0 +1,5 @@
+namespace RPSMiddlewareClient.Helper {
+    public static class URLManager {
+        public const string ActualizePaymentBatch = "/api/actualizePaymentBatch";
+    }
+}
