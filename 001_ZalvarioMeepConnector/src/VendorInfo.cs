@@ -5,7 +5,6 @@ using System.Linq;
 using System.Data.SqlClient;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using GPConnNet.Web;
 
 namespace Zalvario.Meep.Connector
 {
