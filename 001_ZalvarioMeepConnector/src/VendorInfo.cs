@@ -67,7 +67,7 @@ namespace Zalvario.Meep.Connector
             {
                 string db = "[" + (dbName ?? string.Empty).Replace("]", "]]") + "]";
 
-                string query = $@"SELECT COUNT(*) FROM INFORMATION_SCHEMA.TABLES WHERE TABLE_NAME = 'MEEP_CompanyStatus_SETP'";
+                string query = $@"SELECT COUNT(*) FROM {db}.INFORMATION_SCHEMA.TABLES WHERE TABLE_NAME = 'MEEP_VendorEnrollment'";
                 sqlCommand.CommandText = query;
                 bool isStatusTableExists = (int)sqlCommand.ExecuteScalar() > 0;
 
