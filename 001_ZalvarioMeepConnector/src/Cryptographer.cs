@@ -11,14 +11,14 @@ namespace Zalvario.Meep.Connector {
 
         public enum Code { Clear, TripleDes128, Aes256 }
 
-        public Cryptographer.Code Cypher { get; }
+        public Code Cypher { get; }
 
         /// <summary>
         /// Sets the cypher, default is TripleDes
         /// </summary>
         /// <param name="cypher">Entry in an ennumeration with available cyphers</param>
-        public Cryptographer(Cryptographer.Code cypher = Cryptographer.Code.TripleDes128) {
-            this.Cypher = (Cryptographer.Code)cypher;
+        public Cryptographer(Code cypher = Code.TripleDes128) {
+            this.Cypher = cypher;
         }
 
         /// <summary>
@@ -28,13 +28,13 @@ namespace Zalvario.Meep.Connector {
         /// <returns>Encrypted text based on selected cypher</returns>
         public string Encrypt(string source) {
             switch (Cypher) {
-                case Cryptographer.Code.Clear: {
+                case Code.Clear: {
                         return source;
                     }
-                case Cryptographer.Code.TripleDes128: {
+                case Code.TripleDes128: {
                         return EncryptTripleDes(source, Key(16));
                     }
-                case Cryptographer.Code.Aes256: {
+                case Code.Aes256: {
                         return EncryptAES256(source, Key(32));
                     }
                 default: {
@@ -50,13 +50,13 @@ namespace Zalvario.Meep.Connector {
         /// <returns>Decrypted data</returns>
         public string Decrypt(string data) {
             switch (Cypher) {
-                case Cryptographer.Code.Clear: {
+                case Code.Clear: {
                         return data.Trim();
                     }
-                case Cryptographer.Code.TripleDes128: {
+                case Code.TripleDes128: {
                         return DecryptTripleDes(data, Key(16));
                     }
-                case Cryptographer.Code.Aes256: {
+                case Code.Aes256: {
                         return DecryptAES256(data, Key(32));
                     }
                 default: {
@@ -67,37 +67,37 @@ namespace Zalvario.Meep.Connector {
 
         private string EncryptAES256(string input, byte[] key) {
             byte[] toEncryptArray = UTF8Encoding.UTF8.GetBytes(input);
-            AesCryptoServiceProvider richTripleDES = new AesCryptoServiceProvider() { KeySize = 256, Key = key, Mode = CipherMode.ECB };
-            ICryptoTransform cTransform = richTripleDES.CreateEncryptor();
+            AesCryptoServiceProvider aes = new AesCryptoServiceProvider() { KeySize = 256, Key = key, Mode = CipherMode.ECB };
+            ICryptoTransform cTransform = aes.CreateEncryptor();
             byte[] resultArray = cTransform.TransformFinalBlock(toEncryptArray, 0, toEncryptArray.Length);
-            richTripleDES.Clear();
+            aes.Clear();
             return Convert.ToBase64String(resultArray, 0, resultArray.Length);
         }
 
         private string DecryptAES256(string input, byte[] key) {
             byte[] toDecryptArray = Convert.FromBase64String(input);
-            AesCryptoServiceProvider richTripleDES = new AesCryptoServiceProvider() { KeySize = 256, Key = key, Mode = CipherMode.ECB };
-            ICryptoTransform cTransform = richTripleDES.CreateDecryptor();
+            AesCryptoServiceProvider aes = new AesCryptoServiceProvider() { KeySize = 256, Key = key, Mode = CipherMode.ECB };
+            ICryptoTransform cTransform = aes.CreateDecryptor();
             byte[] resultArray = cTransform.TransformFinalBlock(toDecryptArray, 0, toDecryptArray.Length);
-            richTripleDES.Clear();
+            aes.Clear();
             return UTF8Encoding.UTF8.GetString(resultArray);
         }
 
         private string EncryptTripleDes(string input, byte[] key) {
             byte[] toEncryptArray = UTF8Encoding.UTF8.GetBytes(input);
-            TripleDESCryptoServiceProvider richTripleDES = new TripleDESCryptoServiceProvider() { Key = key, Mode = CipherMode.ECB, Padding = PaddingMode.PKCS7 };
-            ICryptoTransform cTransform = richTripleDES.CreateEncryptor();
+            TripleDESCryptoServiceProvider tripleDes = new TripleDESCryptoServiceProvider() { Key = key, Mode = CipherMode.ECB, Padding = PaddingMode.PKCS7 };
+            ICryptoTransform cTransform = tripleDes.CreateEncryptor();
             byte[] resultArray = cTransform.TransformFinalBlock(toEncryptArray, 0, toEncryptArray.Length);
-            richTripleDES.Clear();
+            tripleDes.Clear();
             return Convert.ToBase64String(resultArray, 0, resultArray.Length);
         }
 
         private string DecryptTripleDes(string input, byte[] key) {
             byte[] toDecryptArray = Convert.FromBase64String(input);
-            TripleDESCryptoServiceProvider richTripleDES = new TripleDESCryptoServiceProvider() { Key = key, Mode = CipherMode.ECB, Padding = PaddingMode.PKCS7 };
-            ICryptoTransform cTransform = richTripleDES.CreateDecryptor();
+            TripleDESCryptoServiceProvider tripleDes = new TripleDESCryptoServiceProvider() { Key = key, Mode = CipherMode.ECB, Padding = PaddingMode.PKCS7 };
+            ICryptoTransform cTransform = tripleDes.CreateDecryptor();
             byte[] resultArray = cTransform.TransformFinalBlock(toDecryptArray, 0, toDecryptArray.Length);
-            richTripleDES.Clear();
+            tripleDes.Clear();
             return UTF8Encoding.UTF8.GetString(resultArray);
         }
 
