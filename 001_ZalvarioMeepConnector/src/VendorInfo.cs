@@ -36,7 +36,7 @@ namespace Zalvario.Meep.Connector
         public string CountryCode { get; set; }
         public decimal AnnualSpend { get; set; }
         public int PaymentCount { get; set; }
-        public string VendorPhone { get { return Meep.Connector.Utils.PhonePart(Phone1); } }
+        public string VendorPhone { get { return Utils.PhonePart(Phone1); } }
         public string TaxId { get; set; }
         public string Email { get; set; }
         public string Contact_Name { get; set; }
@@ -48,7 +48,7 @@ namespace Zalvario.Meep.Connector
 
         string AddressLine2 { get; set; }
         string AddressLine3 { get; set; }
-        string Extension { get { return Meep.Connector.Utils.ExtensionPart(Phone1); } }
+        string Extension { get { return Utils.ExtensionPart(Phone1); } }
         string Email2 { get; set; }
         string Phone1 { get; set; }
         string Fax { get; set; }
@@ -69,7 +69,7 @@ namespace Zalvario.Meep.Connector
 
                 string query = $@"SELECT COUNT(*) FROM {db}.INFORMATION_SCHEMA.TABLES WHERE TABLE_NAME = 'MEEP_VendorEnrollment'";
                 sqlCommand.CommandText = query;
-                bool isStatusTableExists = (int)sqlCommand.ExecuteScalar() > 0;
+                bool hasVendorEnrollment = (int)sqlCommand.ExecuteScalar() > 0;
 
                 query = $@"declare @FuncCurr char(15)
 set @FuncCurr = isnull((select top 1 FUNLCURR from {db}.dbo.MC40000), '')
@@ -114,7 +114,7 @@ left join {db}.dbo.SY01200 inet on inet.Master_Type = 'VEN' AND inet.Master_ID =
               and (CURNCYID = '' or CURNCYID = @FuncCurr)
               and VOIDED = 0
 			  group by VENDORID) spend on vnd.VENDORID = spend.VENDORID
-{(isStatusTableExists ? $"left join {db}.dbo.MEEP_VendorEnrollment enrl on enrl.VENDORID = vnd.VENDORID " : string.Empty)}cross apply (select top 1 * from {db}.dbo.PM30200 pmt
+{(hasVendorEnrollment ? $"left join {db}.dbo.MEEP_VendorEnrollment enrl on enrl.VENDORID = vnd.VENDORID " : string.Empty)}cross apply (select top 1 * from {db}.dbo.PM30200 pmt
               where pmt.VENDORID = spend.VENDORID
                 and pmt.DOCTYPE = 6 and pmt.DOCDATE >= @DateFrom and pmt.DOCDATE <= @DateTo 
                 and BCHSOURC LIKE '%_Cchecks'
@@ -124,7 +124,7 @@ left join {db}.dbo.SY01200 inet on inet.Master_Type = 'VEN' AND inet.Master_ID =
                 and VOIDED = 0
              Order by pmt.DOCDATE desc) lstp
 WHERE vnd.VENDSTTS = 1 and isnull(spend.Amount, 0) > 0
-{(isStatusTableExists ? $" and isnull(enrl.MEEP_EnrollmentStatus, 0) <> {1}" : string.Empty)}";
+{(hasVendorEnrollment ? " and isnull(enrl.MEEP_EnrollmentStatus, 0) <> 1" : string.Empty)}";
 
                 sqlCommand.CommandText = query;
                 sqlCommand.Parameters.AddWithValue("@DbName", dbName);
@@ -134,7 +134,7 @@ WHERE vnd.VENDSTTS = 1 and isnull(spend.Amount, 0) > 0
                 {
                     while(reader.Read())
                     {
-                        VendorInfo vi = new VendorInfo() { VendorName = ((string)reader["VendorName"]).Trim(),
+                        yield return new VendorInfo() { VendorName = ((string)reader["VendorName"]).Trim(),
                             VendorCity = ((string)reader["City"]).Trim(),
                             VendorState = ((string)reader["State"]).Trim(),
                             VendorPostalCode = ((string)reader["ZipCode"]).Trim(),
@@ -157,7 +157,6 @@ WHERE vnd.VENDSTTS = 1 and isnull(spend.Amount, 0) > 0
                             Fax = ((string)reader["Fax"]).Trim(),
                             Last_Payment_Type = ((string)reader["LastPaymentType"]).Trim()
                         };
-                        yield return vi;
                     }
                     reader.Close();
                 }
